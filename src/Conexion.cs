@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Data.SqlClient;
+
+public class Conexion : MonoBehaviour {
+    public string _conString = "Data Source =  den1.mssql6.gear.host,1433;user id=<db_user>;password=<db_password>;Initial Catalog=<db_name>;";
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public SqlConnection conexion(){
+		SqlConnection con = new SqlConnection (_conString);
+		try {
+			con.Open();
+			Debug.Log("Conectado");
+			return con;
+		}catch(SqlException e){
+			Debug.LogWarning(e);
+			return null;
+		}
+	}
+}
