@@ -101,7 +101,7 @@ public class CRUD_Comenzar : MonoBehaviour
             if (cmd.ExecuteScalar() == null)
             {
                 Debug.Log("Ingresado...");
-				PlayerPrefs.SetInt ("idCliente", (codigo()+1));
+				PlayerPrefs.SetInt ("idCliente", nuevoId);
 				SceneManager.LoadScene ("Dentro");
             }
             else

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Data.SqlClient;
 
 public class Conexion : MonoBehaviour {
-    public string _conString = "Data Source =  den1.mssql6.gear.host,1433;user id=<db_user>;password=<db_password>;Initial Catalog=<db_name>;";
+    public string _conString = System.Environment.GetEnvironmentVariable("CONEXION") ?? "Data Source =  den1.mssql6.gear.host,1433;user id=<db_user>;password=<db_password>;Initial Catalog=<db_name>;";
 
 	// Use this for initialization
 	void Start () {

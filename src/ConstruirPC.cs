@@ -28,7 +28,6 @@ public class ConstruirPC : MonoBehaviour
     string[] pd = new string[8];
     int e;
     double[] precios = new double[8];
-    int o;
 
     int san;
 
@@ -249,8 +248,7 @@ public class ConstruirPC : MonoBehaviour
     }
     public void preci(string text)
     {
-        precios[o] = double.Parse(text);
-        o++;
+        precios[e] = double.Parse(text);
     }
 
     public void siguiente()

@@ -21,7 +21,7 @@ public class btn_chat : MonoBehaviour
 		if(NetworkServer.active && NetworkClient.active && salir == 1)
 		{
 			PlayerPrefs.SetInt ("offserver", 0);
-			manager.StartHost();
+			manager.StopHost();
 		}
 	}
 
