@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Stand-in for the store's SQL Server: starts PostgreSQL (as the postgres user) in a folder outside the
 # repo, on 127.0.0.1 and its own port, with the database tienda, SQL Server's behaviour from
-# stubs/sqlserver.sql, and db/'s schema and sample data. A server that runs already is kept as it is.
+# stubs/sqlserver.sql, and db/'s schema and sample data, anew at each start. A server that runs already
+# is kept as it is.
 # Then runs the command given, if any, with CONEXION pointing the scripts at it.
 set -euo pipefail
 raiz=$(cd "$(dirname "$0")/.." && pwd)
