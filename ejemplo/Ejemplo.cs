@@ -75,8 +75,8 @@ public static class Ejemplo
 
     static string Valor(GameObject o)
     {
-        if (o.GetComponent<InputField>() is InputField campo) return campo.text ?? "";
-        if (o.GetComponent<Text>() is Text texto) return texto.text ?? "";
+        if (o.GetComponent<InputField>() is InputField campo) return campo.text;
+        if (o.GetComponent<Text>() is Text texto) return texto.text;
         if (o.GetComponent<Toggle>() is Toggle toggle) return toggle.isOn ? "on" : "off";
         if (o.GetComponent<Dropdown>() is Dropdown lista) return lista.options[lista.value].text;
         return null;

@@ -28,7 +28,7 @@ public class CRUD_Comenzar : MonoBehaviour
 			if (cmd.ExecuteScalar () != null) {
 				SqlDataReader item = cmd.ExecuteReader ();
 				while (item.Read ()) {
-					id = int.Parse (item[0].ToString ());
+					id = System.Math.Max (id, int.Parse (item[0].ToString ()));
 				}
 				UnityEngine.Debug.Log ("correct...");
 			}
@@ -79,8 +79,12 @@ public class CRUD_Comenzar : MonoBehaviour
 
         string sql = "insert into cliente values(@id,@nombre,@apellido,@corp,@dui,@nit,@correo,@pregunta1,@pregunta2,@telefono,@respuesta1,@respuesta2, getDate(),Encryptbypassphrase('<passphrase>',@contra))";
         int nuevoId = codigo()+1;
-        int numDui = int.Parse(dui.text);
-        int numNit = int.Parse(nit.text);
+        int numDui, numNit;
+        if (!int.TryParse(dui.text, out numDui) || !int.TryParse(nit.text, out numNit))
+        {
+            Debug.Log("No ingresado...");
+            return;
+        }
         cmd = conex.conexion().CreateCommand();
         cmd.CommandText = sql;
         cmd.Parameters.AddWithValue("@id", nuevoId);

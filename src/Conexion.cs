@@ -14,8 +14,12 @@ public class Conexion : MonoBehaviour {
 	
 	}
 
+	SqlConnection con;
+
+	// Cierra la conexión entregada antes, con su lector: quien la pidió ya no la usa.
 	public SqlConnection conexion(){
-		SqlConnection con = new SqlConnection (_conString);
+		if (con != null) con.Close ();
+		con = new SqlConnection (_conString);
 		try {
 			con.Open();
 			Debug.Log("Conectado");

@@ -253,7 +253,7 @@ public class ConstruirPC : MonoBehaviour
 
     public void siguiente()
     {
-        if (prod.text != null)
+        if (prod.text != string.Empty)
         {
             if (e <= 7)
             {

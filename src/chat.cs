@@ -58,6 +58,7 @@ public class chat : NetworkBehaviour
 		RpcRecivir (mensaje);
 	}
 
+	[Command]
 	void CmdEscribe(string mensaje)
 	{
 		RpcEscribe (mensaje);
@@ -68,6 +69,7 @@ public class chat : NetworkBehaviour
 	{
 		txt.text += "-" + mensaje + "\n";
 	}
+	[ClientRpc]
 	public void RpcEscribe(string mensaje){
 		input1.text = mensaje;
 	}

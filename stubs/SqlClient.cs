@@ -1,7 +1,7 @@
 // Stand-in for System.Data.SqlClient, SQL Server's client: only the members that src/ calls, handed on
 // to Npgsql and a PostgreSQL server (stubs/sqlserver.sh starts it). The connection string keeps SQL
-// Server's form. Each command runs on a pooled connection of its own and reads its rows at once, so
-// the connections and readers that the scripts never close hold nothing on the server.
+// Server's form, with its Max Pool Size and Connect Timeout. As in SqlClient, a connection holds a
+// pooled server connection from Open to Close; a command reads its rows at once.
 using System.Collections.Generic;
 using System.Data.Common;
 using Npgsql;
@@ -11,22 +11,32 @@ namespace System.Data.SqlClient
     public sealed class SqlConnection
     {
         internal readonly string cadena;
+        internal NpgsqlConnection abierta;
 
         public SqlConnection(string connectionString)
         {
             var sql = new DbConnectionStringBuilder { ConnectionString = connectionString };
             string[] servidor = sql["Data Source"].ToString().Trim().Split(',');
-            cadena = new NpgsqlConnectionStringBuilder
+            var npgsql = new NpgsqlConnectionStringBuilder
             {
                 Host = servidor[0].Trim(),
                 Port = servidor.Length > 1 ? int.Parse(servidor[1]) : 1433,
                 Username = sql["user id"].ToString(),
                 Password = sql["password"].ToString(),
                 Database = sql["Initial Catalog"].ToString(),
-            }.ConnectionString;
+            };
+            if (sql.TryGetValue("Max Pool Size", out object maximo)) npgsql.MaxPoolSize = int.Parse(maximo.ToString());
+            if (sql.TryGetValue("Connect Timeout", out object espera)) npgsql.Timeout = int.Parse(espera.ToString());
+            cadena = npgsql.ConnectionString;
         }
 
-        public void Open() => Abrir().Dispose();
+        public void Open() => abierta = Abrir();
+
+        public void Close()
+        {
+            abierta?.Dispose();
+            abierta = null;
+        }
 
         public SqlCommand CreateCommand() => new SqlCommand(null, this);
 
@@ -62,8 +72,8 @@ namespace System.Data.SqlClient
         List<object[]> Ejecutar()
         {
             if (Connection == null) throw new InvalidOperationException("ExecuteReader: Connection property has not been initialized.");
-            using var con = Connection.Abrir();
-            using var cmd = new NpgsqlCommand(CommandText, con);
+            if (Connection.abierta == null) throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
+            using var cmd = new NpgsqlCommand(CommandText, Connection.abierta);
             foreach (var p in Parameters.valores) cmd.Parameters.AddWithValue(p.Key, p.Value);
             var filas = new List<object[]>();
             try

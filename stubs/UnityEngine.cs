@@ -229,7 +229,8 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text { get; set; } = "";
+        string texto = "";
+        public string text { get => texto; set => texto = value ?? ""; }
         public Font font { get; set; }
         public TextAnchor alignment { get; set; }
     }
@@ -243,7 +244,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        string texto = "";
+        public string text { get => texto; set => texto = value ?? ""; }
     }
 
     public class Toggle : Selectable

@@ -54,8 +54,10 @@ public class TrabajosTests
     public void Registro_guarda_al_cliente_y_entra_como_el_solo_con_las_politicas()
     {
         string correo = NuevoCorreo();
-        string sinPoliticas = Correr(Y(Registro(correo, "off"), "show", Entrar(correo, "secreta")));
+        string sinPoliticas = Correr(Y(Registro(correo, "off"), "show", "set politicas on", "set input_dui 12345678-9",
+            "call Botones.Registrase_sistema", "show", Entrar(correo, "secreta")));
         Assert.Contains("Comenzar\nBotones\nR\n", sinPoliticas);
+        Assert.Contains("No ingresado...\nComenzar\nBotones\nR\n", sinPoliticas);
         Assert.Contains("Error: Usuario y/o contraseña es incorrecto\n", sinPoliticas);
 
         string salida = Correr(Y(Registro(correo, "on"), "call dentro_ajustes.Ajustes", "show"));
@@ -119,6 +121,17 @@ public class TrabajosTests
         Assert.Contains("34: Monitor 24 pulgadas -- $180.00\nProductos\n", salida);
         Assert.Contains("pro\nprod: 1- Mouse óptico -- $15.50\\n2- Monitor 24 pulgadas -- $180.00\\n\nTotal: 195.5\n", salida);
         Assert.Contains("palabra: Mon\n31\n32: Monitor 24 pulgadas\n33: 180.00\n34: Monitor 24 pulgadas -- $180.00\nDentro\ndentro_ajustes\nN\n", salida);
+
+        // Two connections at most: each script's Conexion closes the one that it handed out before.
+        string conexion = Environment.GetEnvironmentVariable("CONEXION");
+        Environment.SetEnvironmentVariable("CONEXION", conexion + "Max Pool Size=2;Connect Timeout=1;");
+        try
+        {
+            salida = Correr(Y(Registro(NuevoCorreo(), "on"), "call dentro_ajustes.productos Productos",
+                "set palabra Mon", "call productos.buscar", "set palabra Mouse", "call productos.buscar", "show"));
+        }
+        finally { Environment.SetEnvironmentVariable("CONEXION", conexion); }
+        Assert.EndsWith("palabra: Mouse\n21\n22: Mouse óptico\n23: 15.50\n24: Mouse óptico -- $15.50\n", salida);
     }
 
     [Fact]
