@@ -88,8 +88,7 @@ public class ConstruirPC : MonoBehaviour
                     }
                     if (num == 6)
                     {
-                        RectTransform asd = canvas.GetComponent<RectTransform>();
-                        asd.localScale += new Vector3(0f, 0.5f, 0f);
+                        canvas.GetComponent<RectTransform>().localScale += new Vector3(0f, 0.5f, 0f);
                     }
 
 
@@ -166,7 +165,7 @@ public class ConstruirPC : MonoBehaviour
         rect.localScale = new Vector3(sx, sy, 0f);
         rect.localPosition = new Vector3(x, y, 0f);
 
-        Image mimage = newGO.AddComponent<Image>();
+        newGO.AddComponent<Image>();
     }
 
     public void objecto2(string ngo, float x, float y, string texto, float sy)
@@ -207,15 +206,13 @@ public class ConstruirPC : MonoBehaviour
 
     public void objecto4(string ngo, float x, float y, string nombre, string precio, float sy)
     {
-        var aaaa = nombre;
-        var texto1 = precio;
         GameObject newGO = new GameObject(ngo);
         newGO.transform.SetParent(canvas.transform);
         RectTransform rect = newGO.AddComponent<RectTransform>();
         rect.localScale = new Vector3(sx, sy, 0f);
         rect.localPosition = new Vector3(x, y, 0f); // Set the position of your text
         Text myText = newGO.AddComponent<Text>();
-        myText.text = aaaa;
+        myText.text = nombre;
         myText.color = Color.white;
         myText.alignment = TextAnchor.MiddleCenter;
 
@@ -226,7 +223,7 @@ public class ConstruirPC : MonoBehaviour
         Button button = newGO.AddComponent<Button>();
         button.interactable = true;
         button.onClick.AddListener(() => elegir(myText.text));//agrega el listener
-        button.onClick.AddListener(() => preci(texto1));//agrega el listener
+        button.onClick.AddListener(() => preci(precio));//agrega el listener
     }
 
     public void eliminar()

@@ -81,8 +81,7 @@ public class productos : MonoBehaviour
                     }
                     if (num == 0)
                     {
-                        RectTransform asd = canvas.GetComponent<RectTransform>();
-                        asd.localScale += new Vector3(0f, 0.5f, 0f);
+                        canvas.GetComponent<RectTransform>().localScale += new Vector3(0f, 0.5f, 0f);
                     }
                 }
             }
@@ -161,7 +160,7 @@ public class productos : MonoBehaviour
         rect.localScale = new Vector3(sx, sy, 0f);
         rect.localPosition = new Vector3(x, y, 0f);
 
-        Image mimage = newGO.AddComponent<Image>();
+        newGO.AddComponent<Image>();
     }
 
     public void objecto2(string ngo, float x, float y, string texto, float sy)
@@ -202,14 +201,13 @@ public class productos : MonoBehaviour
 
     public void objecto4(string ngo, float x, float y, string nombre, string precio, float sy)
     {
-        var aaaa = nombre + " -- $" + precio;
         GameObject newGO = new GameObject(ngo);
         newGO.transform.SetParent(canvas.transform);
         RectTransform rect = newGO.AddComponent<RectTransform>();
         rect.localScale = new Vector3(sx, sy, 0f);
         rect.localPosition = new Vector3(x, y, 0f); // Set the position of your text
         Text myText = newGO.AddComponent<Text>();
-        myText.text = aaaa;
+        myText.text = nombre + " -- $" + precio;
         myText.color = Color.white;
         myText.alignment = TextAnchor.MiddleCenter;
 
