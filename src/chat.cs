@@ -44,8 +44,7 @@ public class chat : NetworkBehaviour
 
 			if(input.text != string.Empty)
 			{
-				string mens = "Escribiendo...";
-				CmdEscribe (mens);
+				CmdEscribe ("Escribiendo...");
 			}
 		else {
 			input1.text = " ";
