@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Stand-in for the store's SQL Server: starts PostgreSQL (as the postgres user) in a folder outside the
 # repo, on 127.0.0.1 and its own port, with the database tienda, SQL Server's behaviour from
-# stubs/sqlserver.sql, and db/'s schema and sample data, anew at each start. A server that runs already
-# is kept as it is.
+# stubs/sqlserver.sql, and db/'s schema and sample data, anew at each start. A server that answers already
+# is kept as it is; a folder left by one that does not (a stale postmaster.pid) is made anew.
 # Then runs the command given, if any, with CONEXION pointing the scripts at it.
 set -euo pipefail
 raiz=$(cd "$(dirname "$0")/.." && pwd)
@@ -13,7 +13,7 @@ como=()
 [ "$(id -u)" = 0 ] && como=(runuser -u postgres --)
 psql=("${como[@]}" "$bin/psql" -h "$datos" -p "$puerto" -q -v ON_ERROR_STOP=1)
 
-if ! "${como[@]}" "$bin/pg_ctl" -D "$datos" status >/dev/null 2>&1; then
+if ! "${psql[@]}" -U tienda -d tienda -c "select 1" >/dev/null 2>&1; then
     rm -rf "$datos"
     mkdir -p "$datos"
     [ ${#como[@]} -eq 0 ] || chown postgres: "$datos"
